@@ -106,6 +106,14 @@ public class Level
         }
     }
 
+    // holds the axis at value for the frames, then lets it go
+    public void Hold(string axisName, float value, int frames)
+    {
+        Input.SetAxis(axisName, value);
+        Frames(frames);
+        Input.SetAxis(axisName, 0);
+    }
+
     // runs frames until done, within a bound; returns the frames run
     public int RunUntil(Func<bool> done)
     {

@@ -40,9 +40,7 @@ level.Exit(level.flipTrigger);
 Input.PressKey(KeyCode.Space);
 level.Frames(1);
 Step("3. left flipTrigger (z 1.5) on its near side, Space", $"canFlip {colorShifting.canFlip}, {Split()}");
-Input.SetAxis("Vertical", 1);
-level.Frames(10);
-Input.SetAxis("Vertical", 0);
+level.Hold("Vertical", 1, 10);
 level.Exit(level.flipTrigger);
 Input.PressKey(KeyCode.Space);
 level.Frames(1);
@@ -78,9 +76,7 @@ Step("6. left ResetStillRight", Split());
 level.Enter(level.puzzle2Respawn);
 level.Exit(level.cameraSwitcher);
 Step("7. entered Puzzle2Respawn, left CameraSwitcher (x 10)", $"player {player.position}, camera {level.cameraRig.stateName}");
-Input.SetAxis("Horizontal", -1);
-level.Frames(110);
-Input.SetAxis("Horizontal", 0);
+level.Hold("Horizontal", -1, 110);
 level.Exit(level.cameraSwitcher);
 Step("7. Horizontal -1 for 110 frames, left CameraSwitcher", $"player {player.position}, camera {level.cameraRig.stateName}");
 
@@ -117,7 +113,7 @@ var slides = level.Trace(200, () => level.sliding.transform.position.x);
 Step("13. SlidingWalls (start x 0) for 200 frames", $"turned at x {slides.Max():F2} and {slides.Min():F2}, now {slides.Last():F2}");
 
 // 14. checker board
-Step("14. CheckerBoard (start 20 s, interval 0.5 s) at " + $"{Time.time:F2} s", $"material {renderer.material.name}, collider {checkerCollider.enabled}");
+Step($"14. CheckerBoard (start 20 s, interval 0.5 s) at {Time.time:F2} s", $"material {renderer.material.name}, collider {checkerCollider.enabled}");
 for (int i = 0; i < 2; i++)
 {
     var material = renderer.material;

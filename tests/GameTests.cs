@@ -8,21 +8,14 @@ public class GameTests
     private readonly Level level = new Level();
     private Transform player => level.player.transform;
 
-    private void Hold(string axis, float value, int frames)
-    {
-        Input.SetAxis(axis, value);
-        level.Frames(frames);
-        Input.SetAxis(axis, 0);
-    }
-
     [Fact]
     public void StartGameLetsThePlayerMove()
     {
-        Hold("Vertical", 1, 5);
+        level.Hold("Vertical", 1, 5);
         Assert.Equal(0, player.position.z);
 
         level.colorShifting.StartGame();
-        Hold("Vertical", 1, 5);
+        level.Hold("Vertical", 1, 5);
 
         Assert.False(level.instructions.gameObject.activeSelf);
         Assert.True(level.collectiblesCanvas.gameObject.activeSelf);
@@ -33,16 +26,16 @@ public class GameTests
     public void HorizontalShiftsTheSplitThenMovesThePlayer()
     {
         level.colorShifting.StartGame();
-        Hold("Horizontal", 1, 3);
+        level.Hold("Horizontal", 1, 3);
         Assert.Equal(0, player.position.x);
         Assert.Equal(1.6f, level.right.transform.localScale.x, 0.001f);
         Assert.Equal(0.4f, level.left.transform.localScale.x, 0.001f);
 
-        Hold("Horizontal", 1, 3);
+        level.Hold("Horizontal", 1, 3);
         Assert.False(level.left.activeSelf);
         Assert.Equal(2, level.right.transform.localScale.x);
 
-        Hold("Horizontal", 1, 2);
+        level.Hold("Horizontal", 1, 2);
         Assert.True(player.position.x > 0);
     }
 
@@ -50,16 +43,16 @@ public class GameTests
     public void SplitHidesAHalfAtEachEndAndShowsItAgain()
     {
         level.colorShifting.StartGame();
-        Hold("Horizontal", -1, 8);
+        level.Hold("Horizontal", -1, 8);
         Assert.False(level.right.activeSelf);
         Assert.True(level.left.activeSelf);
         Assert.True(player.position.x < 0);
 
-        Hold("Horizontal", 1, 14);
+        level.Hold("Horizontal", 1, 14);
         Assert.True(level.right.activeSelf);
         Assert.False(level.left.activeSelf);
 
-        Hold("Horizontal", -1, 2);
+        level.Hold("Horizontal", -1, 2);
         Assert.True(level.left.activeSelf);
     }
 
@@ -67,8 +60,8 @@ public class GameTests
     public void SpaceFlipsThePlayerAfterLeavingTheFlipTriggerOnItsFarSide()
     {
         level.colorShifting.StartGame();
-        Hold("Horizontal", 1, 8);
-        Hold("Vertical", 1, 20);
+        level.Hold("Horizontal", 1, 8);
+        level.Hold("Vertical", 1, 20);
         var before = player.position;
         level.Exit(level.flipTrigger);
         Input.PressKey(KeyCode.Space);
