@@ -36,14 +36,12 @@ public class BringPlayerDown : MonoBehaviour
             }
 
             /* once past the vertical stopping point, set touching to false,
-             * which stops the movement, and snap the platform to height 0
+             * which stops the movement, and snap the platform to the vertical stopping point
              */
             if (transform.position.y <= verticalStop)
             {
                 touching = false;
-                // Snaps to world height 0 rather than to verticalStop, so verticalStop values
-                // other than 0 end the ride at a different height.
-                transform.position = new Vector3(transform.position.x, 0, transform.position.z);
+                transform.position = new Vector3(transform.position.x, verticalStop, transform.position.z);
             }
         }
     }

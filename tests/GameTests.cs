@@ -164,12 +164,12 @@ public class GameTests
     }
 
     [Fact]
-    public void BringPlayerDownCarriesThePlayerDownToHeightZero()
+    public void BringPlayerDownCarriesThePlayerDownToItsStopHeight()
     {
         level.Land(level.down);
         level.Frames(30);
-        Assert.Equal(0, level.down.transform.position.y);
-        Assert.Equal(1, player.position.y, 0.001f);
+        Assert.Equal(1, level.down.transform.position.y);
+        Assert.Equal(2, player.position.y, 0.001f);
 
         level.Leave(level.down);
         Assert.Null(player.parent);
